@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Main menu button target; Btn_Play has an empty body.
+/// </summary>
+public class MainButtons : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    public void Btn_Play()
+    {
+        
+    }
+}
