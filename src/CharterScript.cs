@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharterScript : MonoBehaviour {
+
+    public static bool isCaught;
+}

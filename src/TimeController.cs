@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TimeController : MonoBehaviour {
+
+    public static bool isGamePaused;
+}
