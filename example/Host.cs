@@ -176,7 +176,7 @@ public static class Host
         follow.targets = new[] { vehicles.exc[PlayerPrefs.GetInt("choice")].transform, excavatorParking.transform };
 
         var path = Make("path", 0, 0);
-        path.AddComponent<PathShow>();
+        path.AddComponent<PathShow>().Cgizmoz = Color.red;
         foreach (var (x, z, i) in new[] { (30, 0, 1), (30, 30, 2), (60, 30, 3), (60, 0, 4) }) Make("waypoint" + i, x, 1, z, path);
         var car = Box(Make("car", 30, 1, 0), 2, 2, 4);
         car.tag = "trafficcollider";

@@ -10,6 +10,7 @@ public class PathShow : MonoBehaviour {
         // Index 0 is this transform itself, so lines join the first child to the second, then
         // onward; grandchildren are included in hierarchy order.
         AllPaths = transform.GetComponentsInChildren<Transform>();
+        Gizmos.color = Cgizmoz;
 
         for (int i = 0; i < AllPaths.Length; i++)
         {

@@ -268,7 +268,7 @@ public class GameTests
     public void PathShowDrawsALineBetweenSuccessiveWaypoints()
     {
         Host.Boot(2);
-        var lines = Regex.Matches(Run("send path OnDrawGizmos"), "gizmo line (.*)").Select(m => m.Groups[1].Value.Trim()).ToArray();
+        var lines = Regex.Matches(Run("send path OnDrawGizmos"), "gizmo line (.*) in ").Select(m => m.Groups[1].Value.Trim()).ToArray();
         Assert.Equal(new[] { "(30.0, 1.0, 0.0) to (30.0, 1.0, 30.0)", "(30.0, 1.0, 30.0) to (60.0, 1.0, 30.0)",
             "(60.0, 1.0, 30.0) to (60.0, 1.0, 0.0)" }, lines);
     }

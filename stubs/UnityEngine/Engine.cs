@@ -200,7 +200,9 @@ public static class Debug
 
 public static class Gizmos
 {
-    public static void DrawLine(Vector3 from, Vector3 to) => Debug.Log($"gizmo line {from} to {to}");
+    public static Color color = Color.white;
+
+    public static void DrawLine(Vector3 from, Vector3 to) => Debug.Log($"gizmo line {from} to {to} in {color}");
 }
 
 public static class Screen
