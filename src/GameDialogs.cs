@@ -31,8 +31,8 @@ public class GameDialogs : MonoBehaviour {
         
 
         btn_Paused = GameObject.Find("UIcontrollers/pause");
-        levelcomplete =  (AudioClip) Resources.Load<AudioClip>("complete");
-        levelfail = (AudioClip)Resources.Load<AudioClip>("fail");
+        levelcomplete = Resources.Load<AudioClip>("complete");
+        levelfail = Resources.Load<AudioClip>("fail");
     }
 
 	// Update is called once per frame
@@ -72,14 +72,14 @@ public class GameDialogs : MonoBehaviour {
 			    PlayerPrefs.SetInt("LevelOpen", Application.loadedLevel);
 			}
 			
-			int cashEarn = PlayerPrefs.GetInt("Cash");
+			int cash = PlayerPrefs.GetInt("Cash");
 			// The reward is derived from the scene index, e.g. scene 5 gives 3000; Cash is
 			// replaced, not added to, and only when that raises it.
-			int cashEarned = (Application.loadedLevel - 2) * (1000);
+			int cashEarned = (Application.loadedLevel - 2) * 1000;
 			
-			if (cashEarn < cashEarned)
+			if (cash < cashEarned)
 			{
-			    PlayerPrefs.SetInt("Cash", (Application.loadedLevel - 2) * (1000));
+			    PlayerPrefs.SetInt("Cash", cashEarned);
 			
 			}
 		}
