@@ -56,40 +56,40 @@ public class mainmenu : MonoBehaviour {
 		{		
 			
 			Debug.Log(hit.collider.name);
-			if((hit.collider).gameObject==play)
+			if(hit.collider.gameObject==play)
 			{
-				((hit.collider).gameObject).GetComponent<SpriteRenderer>().color=Color.gray;
-				StartCoroutine(changecolor((hit.collider).gameObject));
+				hit.collider.gameObject.GetComponent<SpriteRenderer>().color=Color.gray;
+				StartCoroutine(changecolor(hit.collider.gameObject));
 				// Loading the level ends this scene, so the coroutine that restores the button
 				// colour never gets to run.
 				Application.LoadLevel(1);	
 			}
 			// The button matches either by its object name or by the assigned reference.
-			if((hit.collider).name=="moreapps" ||(hit.collider).gameObject==moreapps)
+			if(hit.collider.name=="moreapps" ||hit.collider.gameObject==moreapps)
 			{
-				((hit.collider).gameObject).GetComponent<SpriteRenderer>().color=Color.gray;
-				StartCoroutine(changecolor((hit.collider).gameObject));
+				hit.collider.gameObject.GetComponent<SpriteRenderer>().color=Color.gray;
+				StartCoroutine(changecolor(hit.collider.gameObject));
 				
 				Application.OpenURL("market://search?q=Allaro+-+3D+Games+Master");
 			}
 			
-			if((hit.collider).name=="feedback")
+			if(hit.collider.name=="feedback")
 			{
-				((hit.collider).gameObject).GetComponent<SpriteRenderer>().color=Color.gray;
-				StartCoroutine(changecolor((hit.collider).gameObject));
+				hit.collider.gameObject.GetComponent<SpriteRenderer>().color=Color.gray;
+				StartCoroutine(changecolor(hit.collider.gameObject));
 				AdNetwork.SendFeedbackMail();
 			}
 			
-			if((hit.collider).name=="exit")
+			if(hit.collider.name=="exit")
 			{
 				ExitDia();
 			}
-			if((hit.collider).gameObject==yes)
+			if(hit.collider.gameObject==yes)
 			{
 				
 				Application.Quit();
 			}
-			if((hit.collider).gameObject==no)
+			if(hit.collider.gameObject==no)
 			{
 				Debug.Log("quit");
 				dialogexit.SetActive(false);
