@@ -19,11 +19,11 @@ public class Detection2 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	    
-        Vector3 fwd = transform.TransformDirection(Vector3.up);
+        Vector3 up = transform.TransformDirection(Vector3.up);
 
         // Casts 20 units along the object's negative up axis, so only a collider directly under
         // the vehicle counts as the parking spot.
-        bool result = Physics.Raycast(transform.position, -fwd, out hit, 20);
+        bool result = Physics.Raycast(transform.position, -up, out hit, 20);
 
         if (result)
         {
